@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Levels within the open count lose their lock; the rest keep it and get a non-interactable
+/// button.
+/// </summary>
+public class LevelSelector : MonoBehaviour {
+	public int NumberOfLevels = 10;
+	// Use this for initialization
+	void Start () {
+
+		int level = 1;
+		int open = 1;
+
+		if(!PlayerPrefs.HasKey("currentlevel"))
+		{
+			PlayerPrefs.SetInt("currentlevel", 1);
+			PlayerPrefs.SetInt("openlevel", 1);
+		}
+
+		level = PlayerPrefs.GetInt("currentlevel");
+		open = 6;
+
+		for(int i=1;i<=NumberOfLevels;i++)
+		{
+			if(i<=open)
+			{
+				GameObject lo = GameObject.Find("Lock"+i);
+				lo.SetActive(false);
+			}
+			else
+			{
+				GameObject lo = GameObject.Find("Level"+i);
+				lo.GetComponent<Button>().interactable = false;
+			}
+
+		}
+	}
+	 
+
+
+}
