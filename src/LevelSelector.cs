@@ -21,7 +21,7 @@ public class LevelSelector : MonoBehaviour {
 		}
 
 		level = PlayerPrefs.GetInt("currentlevel");
-		open = 6;
+		open = PlayerPrefs.GetInt("openlevel");
 
 		for(int i=1;i<=NumberOfLevels;i++)
 		{

@@ -78,7 +78,9 @@ public class ScreenManager : MonoBehaviour {
 		anim.transform.SetAsLastSibling();
 	
 
+        GameObject selected = EventSystem.current.currentSelectedGameObject;
         CloseCurrent();   
+        m_PreviouslySelected = selected;
         m_Open = anim;
         m_Open.SetBool(m_OpenParameterId, true);
         
@@ -128,7 +130,7 @@ public class ScreenManager : MonoBehaviour {
             yield return new WaitForEndOfFrame();
         }
 
-        if (wantToClose)
+        if (!anim.GetBool(m_OpenParameterId))
         {
 			anim.gameObject.SetActive(false);
 		
@@ -140,5 +142,6 @@ public class ScreenManager : MonoBehaviour {
 
     void SetSelected(GameObject go)
     {
+        EventSystem.current.SetSelectedGameObject(go);
     }
 }
