@@ -103,7 +103,7 @@ public static class Host
 			else if (words[0] == "wait")
 				for (float t = Time.unscaledDeltaTime; t < float.Parse(words[1], CultureInfo.InvariantCulture); t += Time.unscaledDeltaTime)
 				{
-					Thread.Sleep(125);
+					Thread.Sleep((int)(Time.unscaledDeltaTime * 1000));
 					Engine.Frame();
 				}
 			else if (words[0] != null)
