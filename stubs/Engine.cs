@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public string name;
 		public static implicit operator bool(Object o) { return o != null; }
-		public override string ToString() { return name; }
 
 		public static Object FindObjectOfType(Type type)
 		{

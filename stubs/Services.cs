@@ -65,7 +65,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime = 0.125f;
 	}
 
-	public enum KeyCode { None, Escape = 27 }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
@@ -91,16 +91,14 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<byte[]> download;
-		readonly string url;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			download = Task.Run(async () => url.StartsWith("file:") ? File.ReadAllBytes(new Uri(url).LocalPath) : await client.GetByteArrayAsync(url));
 		}
 
 		public bool isDone { get { return download.IsCompleted; } }
-		public Texture texture { get { return download.IsCompletedSuccessfully ? new Texture { name = url } : null; } }
+		public Texture texture { get { return download.IsCompletedSuccessfully ? new Texture() : null; } }
 	}
 
 	// The panels' controller: states Open and Closed follow the bool Open after a frame of transition.
