@@ -55,11 +55,11 @@ public class ScreenManager : MonoBehaviour {
 
     public void LevelCompleted()
     {
-        int currentlevel = PlayerPrefs.GetInt("openlevel");
+        int currentlevel = PlayerPrefs.GetInt("currentlevel");
         int open = PlayerPrefs.GetInt("openlevel");
 
-        PlayerPrefs.SetInt("openlevel", currentlevel + 1);
-        PlayerPrefs.SetInt("currentlevel", open + 1);
+        PlayerPrefs.SetInt("openlevel", System.Math.Max(open, currentlevel + 1));
+        PlayerPrefs.SetInt("currentlevel", currentlevel + 1);
     }
 
     public void SetBackPanel(Animator back)

@@ -136,8 +136,8 @@ public class Jobs
 	[Fact]
 	public void CompletingALevelOpensTheNextAndTheMenuShowsIt()
 	{
-		Launch("", "MainPanel OnPlay", "ScreenManager LevelCompleted", "PauseMenu OnMenu", "ScreenManager OpenPanel LevelPanel");
-		Assert.True(Application.loadedLevel == 1 && !Active("Lock2") && Active("Lock3"));
+		Launch("", "MainPanel OnPlay", "ScreenManager LevelCompleted", "ScreenManager LevelCompleted", "PauseMenu OnMenu", "MainPanel SelectCurrentLevel 1", "MainPanel OnPlay", "ScreenManager LevelCompleted", "PauseMenu OnMenu", "ScreenManager OpenPanel LevelPanel");
+		Assert.True(Get<Text>("LevelText").text == "2" && !Active("Lock3") && Active("Lock4"));
 	}
 
 	[Fact]
