@@ -11,7 +11,6 @@ public class LevelSelector : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		int level = 1;
 		int open = 1;
 
 		if(!PlayerPrefs.HasKey("currentlevel"))
@@ -20,7 +19,6 @@ public class LevelSelector : MonoBehaviour {
 			PlayerPrefs.SetInt("openlevel", 1);
 		}
 
-		level = PlayerPrefs.GetInt("currentlevel");
 		open = PlayerPrefs.GetInt("openlevel");
 
 		for(int i=1;i<=NumberOfLevels;i++)
